@@ -27,8 +27,17 @@ namespace Renvizo.Project
 		AttributeCollection GetInstanceAttributes (Guid guid);
 	}
 
-	public class ProjectView
+	public class ProjectView : IProjectService
 	{
 		public List <ProductInstance> ProductInstances { get; } = new List <ProductInstance> ();
+
+		/// <summary>
+		/// The attributes of the product instance with that Guid, or null where there is none.
+		/// </summary>
+		public AttributeCollection GetInstanceAttributes (Guid guid)
+		{
+			ProductInstance instance = ProductInstances.Find (p => p.Guid == guid);
+			return instance != null ? instance.Attributes : null;
+		}
 	}
 }
