@@ -39,11 +39,7 @@ namespace Renvizo.Audio.Serialization
 		protected void ReadPiDoc2 (Renvizo.Serialization.ArchiveReader reader, object obj)
 		{
 			ProductInstanceDrawObjectCollection doc = obj as ProductInstanceDrawObjectCollection;
-			// An exception while reading draw objects is discarded, and the product instance is
-			// still read afterwards.
-			try { 
 			base.ReadDrawObjects (reader, doc);
-			} catch {}
 			doc.ProductInstance = reader.ReadClass() as Renvizo.Project.ProductInstance;
 		}
     }

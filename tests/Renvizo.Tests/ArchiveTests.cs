@@ -109,6 +109,12 @@ namespace Renvizo.Tests
 				r => { new Renvizo.Drawing.Serialization.Import ().AddClasses (r); new Import ().AddClasses (r); new Import2 ().AddClasses (r); },
 				null, "Renvizo.Audio.AudioView2", "Renvizo.Audio.ProductInstanceDrawObjectCollection2");
 			AssertGraph (read);
+
+			// A label under a class name that no reader knows fails the read instead of being
+			// dropped from its product drawing.
+			Assert.Throws <InvalidDataException> (() => RoundTrip (NewDocument (),
+				w => { new Renvizo.Drawing.Serialization.Export ().AddClasses (w); new Export2 ().AddClasses (w); w.AddClass (typeof (TextDrawObject), "Label", (a, o) => { }); },
+				r => { new Renvizo.Drawing.Serialization.Import ().AddClasses (r); new Import ().AddClasses (r); new Import2 ().AddClasses (r); }));
 		}
 
 		[Fact]
