@@ -41,9 +41,9 @@ namespace Renvizo.Audio.Serialization
 			System.Collections.Generic.IEnumerable <DrawObject> group = drawObject as System.Collections.Generic.IEnumerable <DrawObject>;
 			if (group != null)
 			{
-				foreach (DrawObject obj1 in group)
+				foreach (DrawObject child in group)
 				{
-					VisitDrawObject (obj1, visitHandler);
+					VisitDrawObject (child, visitHandler);
 				}
 			}
 		}
